@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to Boss12; any difference comes from its serialized fields.
+/// </summary>
+public class Boss15 : Boss12
+{
+}

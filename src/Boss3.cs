@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class Boss3 : Boss
+{
+	public EnemyBulletController rocket;
+	public Transform spaw3;
+	public Transform spaw4;
+
+	/// <summary>
+	/// Replaces the base Start: stores the bottom-right corner in Config.vBottomRight, which
+	/// autoPos reads, and adds one spaw bullet every 0.5 s.
+	/// </summary>
+	void Start ()
+	{
+		target = new Vector3 (17, 0, -1);
+
+		Config.vBottomRight = getWorldVector3 (1, 0);
+
+		InvokeRepeating ("autoPos", 1, autoPosTime);
+		InvokeRepeating ("autoFire", autoFireTime, autoFireTime);
+		InvokeRepeating ("autoFireChild", 1, 0.5f);
+
+		currentLife = life;
+	}
+
+	public override void autoFire ()
+	{
+		if (!Config.isPlayingGame ())
+			return;
+		
+		fire();
+	}
+
+	/// <summary>
+	/// With the player below y -2, x falls within 2 units inside the right edge, otherwise up to 2
+	/// units past it; with the edge at 9 that is 7 to 9 or 9 to 11.
+	/// </summary>
+	public override void autoPos ()
+	{
+		float pos_x ;
+		float pos_y = Player.getInstance().transform.position.y;
+		if (pos_y < -2) {
+			pos_x = Random.Range (Config.vBottomRight.x - 2, Config.vBottomRight.x);
+		} else {
+			pos_x = Random.Range (Config.vBottomRight.x, Config.vBottomRight.x + 2);
+		}
+		target = new Vector3 (pos_x, pos_y, -1);
+	}
+
+	private void autoFireChild() {
+		if (!Config.isPlayingGame ())
+			return;
+		Instantiate (bullet, spaw.position, spaw.rotation);
+		SoundManager.getInstance().playEnemyFire(1);
+	}
+
+	/// <summary>
+	/// Each autoFire sends four rockets, all with spaw's rotation.
+	/// </summary>
+	public override void fire ()
+	{
+		if (!Config.isPlayingGame ())
+			return;
+		
+		SoundManager.getInstance ().playFireFly ();
+
+		Instantiate (rocket, spaw1.position, spaw.rotation);
+		Instantiate (rocket, spaw2.position, spaw.rotation);
+		Instantiate (rocket, spaw3.position, spaw.rotation);
+		Instantiate (rocket, spaw4.position, spaw.rotation);
+	}
+
+	private Vector3 getWorldVector3(int x, int y) {
+		return Camera.main.ViewportToWorldPoint (new Vector3 (x,y, Camera.main.nearClipPlane));
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Same behaviour as SceneSetup10.
+/// </summary>
+public class SceneSetup12 : SceneSetup10
+{
+
+}
