@@ -79,6 +79,7 @@ public class Player : MonoBehaviour
     {
         // The ship starts by moving toward x = -5 on its own row.
         target = new Vector3(-5, transform.position.y, transform.position.z);
+        playerIndex = WeaponRefManager.getCurrentCharacterEquipped();
         initWorldPoint();
         initWeapon();
     }
