@@ -129,7 +129,7 @@ public static class Scenes
         canvas.PeltaLorAdsPanel = Obj("AdsPanel", ui, false);
         canvas.rewardAdsButton = Obj("RewardAdsButton", ui, false);
         canvas.giftBoxButton = Obj("GiftButton", ui);
-        canvas.admobOb = Engine.MarkPrefab(Obj("AdmobAds")).gameObject;
+        canvas.admobOb = Engine.MarkPrefab(Obj("AdmobAds"));
         canvas.admobOb.AddComponent<AdmobAds>();
     }
 

@@ -236,6 +236,11 @@ public class RulesTests : GameTest
         sounds.toggleMusic(true);
         Assert.False(sounds.background.isPlaying);
         Assert.True(sounds.background1.isPlaying);
+
+        Engine.LoadScene("Stage");
+        SoundManager.getInstance().playCoin();
+        Assert.True(Saw("sound coin"));
+        Assert.NotNull(Obj("SoundManager(Clone)"));
     }
 
     [Fact]

@@ -62,7 +62,6 @@ namespace UnityEngine
         }
 
         public Transform transform => ownTransform;
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -127,8 +126,6 @@ namespace UnityEngine
                 position = world;
             }
         }
-
-        public int childCount => children.Count;
 
         public Vector3 position
         {

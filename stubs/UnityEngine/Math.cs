@@ -21,7 +21,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         // As in Unity, two vectors are equal when they lie within 1e-5 of each other.
@@ -53,8 +52,6 @@ namespace UnityEngine
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-
-        public override string ToString() => ((Vector3)this).ToString();
     }
 
     public struct Quaternion
@@ -102,8 +99,6 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1);
         public static Color red => new Color(1, 0, 0);
-
-        public override string ToString() => this.Equals(red) ? "red" : this.Equals(white) ? "white" : $"rgba({r}, {g}, {b}, {a})";
     }
 
     /// <summary>Seeded random numbers: floats between min and max, ints with the maximum left out.</summary>

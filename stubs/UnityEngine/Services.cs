@@ -89,7 +89,6 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime => Engine.FrameSeconds * timeScale;
-        public static float time => (float)Engine.time;
     }
 
     /// <summary>What the host registers: prefabs and blank placeholder sprites.</summary>
@@ -143,7 +142,6 @@ namespace UnityEngine
         readonly Task request;
 
         public string error { get; private set; }
-        public string text { get; private set; }
         public bool isDone => request.IsCompleted;
 
         public WWW(string url, WWWForm form)
@@ -156,7 +154,6 @@ namespace UnityEngine
             try
             {
                 HttpResponseMessage answer = await client.PostAsync(url, new FormUrlEncodedContent(form.fields)).ConfigureAwait(false);
-                text = await answer.Content.ReadAsStringAsync().ConfigureAwait(false);
                 if (!answer.IsSuccessStatusCode) error = (int)answer.StatusCode + " " + answer.ReasonPhrase;
             }
             catch (Exception e)
