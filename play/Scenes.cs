@@ -15,16 +15,20 @@ public static class Scenes
 
     public static void RegisterAll()
     {
-        Engine.RegisterScene("Title", Title);
-        Engine.RegisterScene("Stage", () => { Camera(); Comp<StageHandler>("Stage"); });
-        Engine.RegisterScene("Market", Market);
-        Engine.RegisterScene("FreeCoin", () => Camera());
+        Register("Title", Title);
+        Register("Stage", () => { Camera(); Comp<StageHandler>("Stage"); });
+        Register("Market", Market);
+        Register("FreeCoin", () => Camera());
         for (int i = 0; i < Config.maxStage; i++)
         {
             int level = i;
-            Engine.RegisterScene("Scene" + i, () => Level(level));
+            Register("Scene" + i, () => Level(level));
         }
     }
+
+    /// <summary>Every scene may load the resources, so they are registered with the first one built.</summary>
+    static void Register(string name, Action builder) =>
+        Engine.RegisterScene(name, () => { Assets(); builder(); });
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true)
     {
@@ -85,7 +89,6 @@ public static class Scenes
 
     static void Camera()
     {
-        Assets();
         At(Obj("Main Camera"), 0, 0, -10).AddComponent<Camera>();
     }
 
