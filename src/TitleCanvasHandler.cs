@@ -64,6 +64,11 @@ public class TitleCanvasHandler : MonoBehaviour
 			// place.
 			Instantiate (admobOb);
 		}
+
+		// the gift button is shown only while the rating gift is on offer
+		if (!Config.getIsRateForGift ()) {
+			hideGiftButton ();
+		}
 	}
 
 	public void checkShowRewardGiftAds ()

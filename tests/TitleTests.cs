@@ -39,7 +39,7 @@ public class TitleTests : GameTest
         Click("ToggleSound", "ClickToggleSound");
         Assert.Equal("off", PlayerPrefs.GetString("sound_on"));
         int sounds = Count("sound ");
-        Click("Canvas", "ClickShowGift");
+        Click("Canvas", "ClickShowLangPanel");
         Assert.Equal(sounds, Count("sound "));
 
         Click("ToggleMusic", "ClickToggleMusic");
@@ -53,6 +53,8 @@ public class TitleTests : GameTest
     [Fact]
     public void EscapeClosesTheTopPanelInOrderElseOpensTheQuitBox()
     {
+        Config.setRateGiftAvailable(true);
+        Engine.LoadScene("Title");
         Run(0.1f);
         Click("Canvas", "ClickShowSetting");
         Click("Canvas", "ClickShowLangPanel");
@@ -65,7 +67,7 @@ public class TitleTests : GameTest
         Host.Execute("key Escape");
         Assert.Null(Obj("AdsPanel"));
 
-        Click("Canvas", "ClickShowGift");
+        Click("GiftButton", "ClickShowGift");
         Click("GiftBoxPanel", "ClickCloseGiftBox");
         Assert.Null(Obj("GiftBoxPanel"));
 
@@ -115,9 +117,13 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void RatingGiftOpensTheStoreAddsCoinsThanksAndCloses()
+    public void RatingGiftIsOfferedUntilRatedOpensTheStoreAddsCoinsThanksAndCloses()
     {
-        Click("Canvas", "ClickShowGift");
+        Assert.Null(Obj("GiftButton"));
+        PlayerPrefs.SetInt("rate_for_gift", 1);
+        Engine.LoadScene("Title");
+        Engine.Step();
+        Click("GiftButton", "ClickShowGift");
         Click("Gift", "ClickRateGiftBox");
         Assert.True(Saw("open URL " + Config.rateAndroidURL));
         Assert.True(Config.getRatedForGift());
@@ -128,6 +134,9 @@ public class TitleTests : GameTest
         Assert.NotNull(Obj("Thanks"));
         Run(3);
         Assert.Null(Obj("GiftBoxPanel"));
+        Engine.LoadScene("Title");
+        Engine.Step();
+        Assert.Null(Obj("GiftButton"));
     }
 
     [Fact]
