@@ -14,13 +14,14 @@ public static class Host
 {
     static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 
-    /// <summary>A fresh engine with the game's scenes, started in "Title" on the given platform.</summary>
+    /// <summary>A fresh engine with the game's scenes, started in "Title" on the given platform and its first frame run.</summary>
     public static void Start(RuntimePlatform platform = RuntimePlatform.Android)
     {
         Engine.Reset();
         Scenes.RegisterAll();
         Application.platform = platform;
         Engine.LoadScene("Title");
+        Engine.Step();
     }
 
     static float Number(string text) => float.Parse(text, Invariant);
@@ -91,6 +92,14 @@ public static class Host
         if (Player.instance != null) Console.WriteLine("  player at " + Player.instance.transform.position);
         Boss boss = UnityEngine.Object.FindObjectOfType<Boss>();
         if (boss != null) Console.WriteLine("  boss at " + boss.transform.position);
+        if (PowerManager.instance != null && PowerManager.instance.bossLife.enabled)
+            Console.WriteLine("  boss bar " + PowerManager.instance.bossLife.transform.localScale.x.ToString("0.00", Invariant));
+        ScoreManager score = ScoreManager.instance;
+        if (score != null && score.starArea.activeInHierarchy) Console.WriteLine("  stars " + score.stars.Count(s => s.activeSelf));
+        BackGround back = BackGround.instance;
+        if (back != null)
+            Console.WriteLine("  background " + back.bg.GetComponent<SpriteRenderer>().sprite.name + " at x " +
+                back.bg.transform.position.x.ToString("0.00", Invariant) + ", " + back.bg1.transform.position.x.ToString("0.00", Invariant));
         Console.WriteLine("  enemies " + (Count<EnemyShip>() + Count<EnemyFreeShip>()) + ", asteroids " + Count<AsteroidController>() +
             ", shots " + (Count<BulletController>() + Count<EnemyBulletController>()) + ", coins " + Count<CoinController>() + ", gift boxes " + Count<BoxGift>());
     }

@@ -327,9 +327,9 @@ public static class Scenes
         var background = Comp<BackGround>("BackGround");
         background.maxBackground = 3;
         background.bg = Obj("bg", background.gameObject);
-        background.bg.AddComponent<SpriteRenderer>();
+        background.bg.AddComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("bg1");
         background.bg1 = At(Obj("bg1", background.gameObject), 19.2f, 0);
-        background.bg1.AddComponent<SpriteRenderer>();
+        background.bg1.AddComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("bg1");
 
         Player(ui);
 

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts from a fresh engine (no objects, time 0, no saved data) with the game's
-/// scenes, in "Title" on Android, as the start in play/ does, and its first frame run.
+/// scenes, in "Title" on Android with its first frame run, as the start in play/ does.
 /// </summary>
 public abstract class GameTest
 {
@@ -15,7 +15,6 @@ public abstract class GameTest
     {
         Engine.Out = null;
         Host.Start();
-        Engine.Step();
     }
 
     protected static void Run(float seconds) => Engine.Run(seconds);
