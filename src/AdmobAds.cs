@@ -50,6 +50,6 @@ public class AdmobAds : MonoBehaviour
 
 	public bool isAdmobReady ()
 	{
-		return false;
+		return interstitial.IsLoaded ();
 	}
 }

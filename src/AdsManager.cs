@@ -76,6 +76,6 @@ public class AdsManager : MonoBehaviour
 
 	public static bool isVideoReady ()
 	{
-		return false;
+		return Advertisement.IsReady ();
 	}
 }

@@ -290,14 +290,18 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void AnAdSlotAtEveryThirdPlayTriesTheVideoOrAdmobFirstByTheCount()
+    public void AnAdSlotAtEveryThirdPlayTriesAdmobOrTheVideoFirstByTheCount()
     {
-        PlayerPrefs.SetInt("NoOfPlay", 3);
-        PlayerPrefs.SetInt("num_of_ads_show", 1);
-        Level(0);
-        GameManager.instance.endGame(false);
-        Run(1.8f);
-        Assert.True(Saw("ad admob YOUR_ADMOB_ANDROID_AD_UNIT_ID"));
+        Config.setRatedGift();
+        foreach (int plays in new[] { 3, 6 })
+        {
+            PlayerPrefs.SetInt("NoOfPlay", plays);
+            Level(0);
+            GameManager.instance.endGame(false);
+            Run(1.8f);
+        }
+        Assert.Equal(1, Count("ad admob YOUR_ADMOB_ANDROID_AD_UNIT_ID"));
+        Assert.Equal(1, Count("ad video video for YOUR_UNITY_ADS_ANDROID_GAME_ID"));
         Assert.Equal(2, AdsManager.getAdsNumber());
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -195,11 +196,16 @@ public class RulesTests : GameTest
             slots[play] = AdsManager.getAdsNumber();
         }
         Assert.Equal(new[] { 0, 1, 1, 1, 2, 2, 2, 3 }, slots);
-        Assert.Equal(1, Count("ad admob"));
+        Assert.Equal(2, Count("ad admob"));
+        Assert.Equal(1, Count("ad video"));
+        AdmobAds.instance.interstitial = new InterstitialAd("not loaded");
+        PlayerPrefs.SetInt("num_of_ads_show", 4);
+        AdsManager.showAds();
+        Assert.Equal(2, Count("ad video"));
         Config.setShowingAds(false);
         PlayerPrefs.SetInt("NoOfPlay", 10);
         AdsManager.showAds();
-        Assert.Equal(3, AdsManager.getAdsNumber());
+        Assert.Equal(5, AdsManager.getAdsNumber());
     }
 
     [Fact]

@@ -20,6 +20,9 @@ public class TitleTests : GameTest
         TitleCanvasHandler.instance.rewardAdsButton.SetActive(true);
         Run(3);
         Assert.False(TitleCanvasHandler.instance.rewardAdsButton.activeSelf);
+        for (int play = 0; play < 3; play++) Config.increaseNoOfPlay();
+        Run(3);
+        Assert.NotNull(Obj("RewardAdsButton"));
 
         PlayerPrefs.SetString("sound_on", "off");
         PlayerPrefs.SetString("music_on", "off");

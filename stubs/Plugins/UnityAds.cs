@@ -1,4 +1,5 @@
-// Stand-in for the Unity Ads plug-in: Initialize keeps the game id, Show prints the placement.
+// Stand-in for the Unity Ads plug-in: Initialize keeps the game id, a video is ready once it has
+// been called, and Show prints the placement.
 namespace UnityEngine.Advertisements
 {
     public static class Advertisement
@@ -17,6 +18,8 @@ namespace UnityEngine.Advertisements
             gameId = id;
             isInitialized = true;
         }
+
+        public static bool IsReady() => isInitialized;
 
         public static void Show(string placementId)
         {
