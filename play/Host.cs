@@ -59,6 +59,7 @@ public static class Host
     public static void Click(string objectName, string method, string arg = null)
     {
         GameObject target = GameObject.Find(objectName) ?? throw new ArgumentException("no active object " + objectName);
+        if (target.GetComponent<Button>() is Button button && !button.interactable) throw new ArgumentException(objectName + " cannot be pressed");
         Toggle toggle = target.GetComponent<Toggle>();
         if (toggle != null) toggle.isOn = !toggle.isOn;
         var owners = new List<GameObject>();

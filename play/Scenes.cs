@@ -136,19 +136,23 @@ public static class Scenes
         canvas.admobOb.AddComponent<AdmobAds>();
     }
 
+    /// <summary>A box for each of the Player's seven weapons, priced as WeaponRefManager.canUpgradeWeapon prices them.</summary>
     static void Market()
     {
         Camera();
-        int[] prices = { 0, 2000, 4000, 6000, 10000, 15000, 16000, 18000 };
-        for (int i = 0; i < prices.Length; i++)
+        var market = Comp<MarketHandler>("Canvas");
+        int[] prices = { 0, 2000, 4000, 6000, 10000, 15000, 16000 };
+        market.weaponBoxes = prices.Select((price, i) =>
         {
-            var box = Comp<WeaponBox>("WeaponBox" + i);
-            box.price = prices[i];
-            box.mainBtn = Comp<Button>("Button", box.gameObject);
-            box.coinGO = Obj("Coin", box.gameObject);
-            box.txtCoin = Comp<Text>("Price", box.gameObject);
-            box.txtEquip = Comp<Text>("Equip", box.gameObject);
-        }
+            var box = Comp<WeaponBox>("WeaponBox" + i, market.gameObject);
+            box.price = price;
+            box.mainBtn = box.gameObject.AddComponent<Button>();
+            box.coinGO = Obj("Coin" + i, box.gameObject);
+            box.txtCoin = Comp<Text>("Price" + i, box.gameObject);
+            box.txtEquip = Comp<Text>("Equip" + i, box.gameObject);
+            return box;
+        }).ToArray();
+        Obj("BackButton", market.gameObject);
     }
 
     static EnemyBulletController Shot(string name, float speed, int power)

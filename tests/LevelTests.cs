@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The stage screen's and the levels' jobs, played through the level scenes.</summary>
+/// <summary>The stage screen's, the levels' and the Market's jobs, played through their scenes.</summary>
 public class LevelTests : GameTest
 {
     static BulletController PlayerShot() => Player.instance.weaponPrefabs[0].shotPrefab;
@@ -332,23 +332,37 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void ShopBoxShowsBuyWithItsPriceEquipOrEquippedInTheChosenLanguage()
+    public void MarketBuysWhenTheCoinsCoverThePriceEquipsAndTheNextLevelFiresTheWeapon()
     {
-        Engine.LoadScene("Market");
-        WeaponBox box = Obj("WeaponBox1").GetComponent<WeaponBox>();
-        Click("WeaponBox1", "setStatus", "0");
-        Assert.Equal("2000", box.txtCoin.text);
-        Assert.True(box.coinGO.activeSelf);
-        Click("WeaponBox1", "setStatus", "1");
-        Assert.Equal("Equip", box.txtEquip.text);
-        Assert.False(box.coinGO.activeSelf);
-        Click("WeaponBox1", "setStatus", "2");
-        Assert.Equal("Ready", box.txtEquip.text);
-        Assert.False(box.mainBtn.interactable);
+        Config.setTotalCoin(5000);
+        WeaponRefManager.setWeaponStatus(2, 1);
+        Click("Canvas", "ClickMarket");
+        Run(0.1f);
+        Assert.Equal(new[] { "Ready", "", "Equip", "" }, new[] { "Equip0", "Equip1", "Equip2", "Equip3" }.Select(Label));
+        Assert.Equal("2000", Label("Price1"));
+        Click("WeaponBox3", "ClickWeapon", "3");
+        Assert.Equal(5000, Config.getTotalCoin());
+        Assert.Equal("6000", Label("Price3"));
+        Click("WeaponBox1", "ClickWeapon", "1");
+        Assert.Equal(3000, Config.getTotalCoin());
+        Assert.Equal("Equip", Label("Equip1"));
+        Click("WeaponBox1", "ClickWeapon", "1");
+        Assert.Equal("Ready", Label("Equip1"));
+        Assert.Equal("Equip", Label("Equip0"));
+        Assert.Equal(1, PlayerPrefs.GetInt("weapon_status_0"));
+        Assert.False(Obj("WeaponBox1").GetComponent<WeaponBox>().mainBtn.interactable);
+
         Lang.instance.ClickChooseLanguage("ar");
-        box.setStatus(0);
-        Assert.Equal("٢٠٠٠", box.txtCoin.text);
-        box.setStatus(2);
-        Assert.Equal("جاهز", box.txtEquip.text);
+        Engine.LoadScene("Market");
+        Engine.Step();
+        Assert.Equal("جاهز", Label("Equip1"));
+        Assert.Equal("٦٠٠٠", Label("Price3"));
+        Click("BackButton", "ClickBack");
+        Engine.Step();
+        Assert.Equal("Title", Engine.SceneName);
+
+        Level(0);
+        Run(0.6f);
+        Assert.True(Saw("sound shot2"));
     }
 }
