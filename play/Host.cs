@@ -32,7 +32,7 @@ public static class Host
         if (w.Length == 0) return;
         switch (w[0])
         {
-            case "platform": Application.platform = Enum.Parse<RuntimePlatform>(w[1]); break;
+            case "platform": Start(Enum.Parse<RuntimePlatform>(w[1])); break;
             case "load": Engine.LoadScene(w[1]); break;
             case "wait": Engine.Run(Number(w[1])); break;
             case "click": Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
