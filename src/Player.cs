@@ -51,7 +51,7 @@ public class Player : MonoBehaviour
     private Vector3 target;
 
     private Animator playerAnimator;
-    private bool isMagnet = true;
+    private bool isMagnet = false;
 
 
     /// <summary>
@@ -81,7 +81,7 @@ public class Player : MonoBehaviour
         target = new Vector3(-5, transform.position.y, transform.position.z);
         playerIndex = WeaponRefManager.getCurrentCharacterEquipped();
         initWorldPoint();
-        initWeapon();
+        if (currentWeapon == null) initWeapon();
     }
 
     /// <summary>

@@ -80,6 +80,12 @@ public class LevelTests : GameTest
         Level(0);
         Run(0.6f);
         Assert.True(Saw("sound shot2"));
+
+        // Fire started before the player's Start keeps the one weapon it made.
+        Engine.LoadScene("Scene0");
+        Player.instance.startAutoFire();
+        Run(1);
+        Assert.Single(All<PlayerWeapon>());
     }
 
     [Fact]
@@ -203,7 +209,6 @@ public class LevelTests : GameTest
     public void DroppedCoinsDriftArePulledByTheMagnetAndCountWhenCollected()
     {
         Level(0);
-        Player.instance.endMagnet();
         ScoreManager.instance.showCoins(new Vector3(5, 3, 0), 1);
         Run(1);
         Assert.Equal(3f, Find<CoinController>().transform.position.y);
