@@ -95,11 +95,12 @@ public class Boss : MonoBehaviour
 				Destroy (other.gameObject);
 			}
 		} else if (tag == "Player") {
-			// The boss is removed only when decreaseLife reports that the player was hurt.
+			// The boss is removed, ending the level as won, only when decreaseLife reports that the
+			// player was hurt.
 			bool isHurt = PowerManager.getInstance ().decreaseLife (power);
 			EffectManager.instance.showBomp0 (transform.position);
 			if (isHurt) {
-				destroyMe ();
+				triggerEndGame ();
 			}
 		}
 	}

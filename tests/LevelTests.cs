@@ -203,6 +203,14 @@ public class LevelTests : GameTest
         Assert.Equal("Mission failed", Label("ScoreTitle"));
         Assert.NotNull(Obj("ReplayButton"));
         Assert.Null(Obj("NextButton"));
+
+        // Ramming the boss hurts the player, removes the boss and wins the mission.
+        setup = Level(0);
+        AtPlayer(setup.boss);
+        Run(0.1f);
+        Assert.Equal(100 - setup.boss.power + " / 100", Label("Life"));
+        Assert.Null(Find<Boss>());
+        Assert.Equal("Mission cleared", Label("ScoreTitle"));
     }
 
     [Fact]
