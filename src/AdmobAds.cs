@@ -37,14 +37,14 @@ public class AdmobAds : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows only once an interstitial has loaded, then reuses the same request to load the next
-	/// one, so a later call can find it ready.
+	/// Shows only once an interstitial has loaded, then makes and loads a new one, since a shown
+	/// interstitial cannot load again, so a later call can find it ready.
 	/// </summary>
 	public void showAdmobAds ()
 	{
 		if (interstitial.IsLoaded ()) {
 			interstitial.Show ();
-			interstitial.LoadAd (request);
+			Start ();
 		}
 	}
 

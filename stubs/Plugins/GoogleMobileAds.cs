@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in: an interstitial is loaded by LoadAd, and Show
-// prints its ad unit and uses the ad up.
+// prints its ad unit and uses the ad up; a shown interstitial is used once and loads no more.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -18,7 +18,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string adUnitId;
-        bool loaded;
+        bool loaded, shown;
 
         public InterstitialAd(string adUnitId)
         {
@@ -27,7 +27,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            loaded = request != null;
+            loaded = request != null && !shown;
         }
 
         public bool IsLoaded()
@@ -39,6 +39,7 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
+            shown = true;
             Engine.Event("ad admob " + adUnitId);
         }
     }
