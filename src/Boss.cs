@@ -68,6 +68,8 @@ public class Boss : MonoBehaviour
 
 	public virtual void fire ()
 	{
+		if (!Config.isPlayingGame ())
+			return;
 		SoundManager.getInstance ().playEnemyFire (1);
 		Instantiate (bullet, spaw.position, spaw.rotation);
 	}

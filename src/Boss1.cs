@@ -23,6 +23,8 @@ public class Boss1 : Boss
 
 	public override void fire ()
 	{
+		if (!Config.isPlayingGame ())
+			return;
 		SoundManager.getInstance ().playEnemyFire (1);
 		Instantiate (bullet, spaw.position, spaw.rotation);
 		Instantiate (bullet, spaw1.position, spaw.rotation);

@@ -32,6 +32,8 @@ public class Boss2 : Boss
 
 	public override void fire ()
 	{
+		if (!Config.isPlayingGame ())
+			return;
 		SoundManager.getInstance ().playEnemyFire (1);
 		SoundManager.getInstance ().playFireFly();
 
