@@ -671,7 +671,7 @@ public class Player : MonoBehaviour
         // Mouse steering runs only in the macOS editor; other desktop platforms get no input here.
         if (Application.platform == RuntimePlatform.OSXEditor)
         {
-            if (Input.GetMouseButtonDown(0))
+            if (Input.GetMouseButton(0))
             {
                 isMoving = true;
             }
@@ -681,7 +681,7 @@ public class Player : MonoBehaviour
                 processMove(Input.mousePosition, "moving");
             }
 
-            if (Input.GetMouseButtonUp(0))
+            if (!Input.GetMouseButton(0))
             {
                 isMoving = false;
             }

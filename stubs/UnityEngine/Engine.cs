@@ -58,6 +58,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             Input.EndFrame();
             Input.SetTouch(null);
+            Input.SetMouse(default, false);
             Social.Reset();
             Events.Clear();
             Random.InitState(seed);

@@ -31,19 +31,18 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    /// <summary>Input as the host sets it; key and button presses last one frame.</summary>
+    /// <summary>Input as the host sets it; key presses last one frame, the mouse button is held until let up.</summary>
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly List<Touch> touches = new List<Touch>();
-        internal static bool mouseDown, mouseUp;
+        internal static bool mouseHeld;
 
         public static Vector3 mousePosition { get; set; }
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int index) => touches[index];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
+        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
 
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
 
@@ -57,14 +56,12 @@ namespace UnityEngine
         public static void SetMouse(Vector3 position, bool down)
         {
             mousePosition = position;
-            mouseDown = down;
-            mouseUp = !down;
+            mouseHeld = down;
         }
 
         internal static void EndFrame()
         {
             keysDown.Clear();
-            mouseDown = mouseUp = false;
         }
     }
 
