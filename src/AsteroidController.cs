@@ -31,7 +31,7 @@ public class AsteroidController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Leaving past the left edge also drops coins, because destroyMe ignores its flag.
+        // Leaving past the left edge passes false, so it drops no coins.
         if (transform.position.x < Config.vBottomLeft.x)
         {
             destroyMe(false);
@@ -118,8 +118,8 @@ public class AsteroidController : MonoBehaviour
     public virtual void destroyMe(bool isCount = true)
     {
         //random show 1 -> 4 coins
-        int coinRandom = (int)UnityEngine.Random.Range(1f, 5f);
-        ScoreManager.getInstance().showCoins(transform.position, coinRandom);
+        int coinRandom = UnityEngine.Random.Range(1, 5);
+        if (isCount) ScoreManager.getInstance().showCoins(transform.position, coinRandom);
 
 
         Destroy(gameObject);

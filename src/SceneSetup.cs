@@ -137,9 +137,8 @@ public class SceneSetup : MonoBehaviour
 	{
 		if (!Config.isPlayingGame ())
 			return;
-		// The float Range with an int-valued max never returns the max, so the index stays inside
-		// the array.
-		int asteroidIndex = (int)Random.Range (0f, asteroidPrefabs.Length);
+		// The int Range never returns its max, so the index stays inside the array.
+		int asteroidIndex = Random.Range (0, asteroidPrefabs.Length);
 		float posYRand = Random.Range (Config.vTopLeft.y, 0);
 		float posXRand = Config.vTopRight.x + Random.Range (2f, 10f);
 		Instantiate (asteroidPrefabs [asteroidIndex], new Vector3 (posXRand, posYRand, 0), Quaternion.identity);
@@ -149,7 +148,7 @@ public class SceneSetup : MonoBehaviour
 	{
 		if (!Config.isPlayingGame ())
 			return;
-		int asteroidIndex = (int)Random.Range (0f, asteroidPrefabs.Length);
+		int asteroidIndex = Random.Range (0, asteroidPrefabs.Length);
 		float posYRand = Random.Range (Config.vBottomLeft.y, 0); ;
 		float posXRand = Config.vTopRight.x + Random.Range (2f, 10f);
 		Instantiate (asteroidPrefabs [asteroidIndex], new Vector3 (posXRand, posYRand, 0), Quaternion.identity);
@@ -159,7 +158,7 @@ public class SceneSetup : MonoBehaviour
 	{
 		if (!Config.isPlayingGame ())
 			return;
-		int asteroidIndex = (int)Random.Range (0f, asteroidPrefabs.Length);
+		int asteroidIndex = Random.Range (0, asteroidPrefabs.Length);
 		float posYRand = Random.Range (Config.vTopLeft.y / 2, Config.vBottomLeft.y / 2); ;
 		float posXRand = Config.vTopRight.x + Random.Range (2f, 10f);
 		Instantiate (asteroidPrefabs [asteroidIndex], new Vector3 (posXRand, posYRand, 0), Quaternion.identity);
@@ -169,7 +168,7 @@ public class SceneSetup : MonoBehaviour
 	{	
 		if (!Config.isPlayingGame ())
 			return;
-		int asteroidIndex = (int)Random.Range (0f, asteroidPrefabs.Length);
+		int asteroidIndex = Random.Range (0, asteroidPrefabs.Length);
 		float posYRand = Random.Range (Config.vTopLeft.y, Config.vBottomLeft.y);
 		float posXRand = Config.vTopRight.x + Random.Range (2f, 10f);
 		Instantiate (asteroidPrefabs [asteroidIndex], new Vector3 (posXRand, posYRand, 0), Quaternion.identity);
