@@ -55,13 +55,12 @@ public class EnemyFreeShip : MonoBehaviour
 
     private void autoPos()
     {
-        // Values are swapped: y holds the new x, chosen between 1 and the right edge, and x holds
-        // the player's height.
-        float y = UnityEngine.Random.Range(1f, Config.vBottomRight.x);
-        float x = Player.getInstance().transform.position.y;
+        // x is chosen between 1 and the right edge; y is the player's height.
+        float x = UnityEngine.Random.Range(1f, Config.vBottomRight.x);
+        float y = Player.getInstance().transform.position.y;
 
         // Aims at the player's row at z -1.
-        target = new Vector3(y, x, -1f);
+        target = new Vector3(x, y, -1f);
     }
 
     private void autoFire()
