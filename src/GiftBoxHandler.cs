@@ -24,12 +24,12 @@ public class GiftBoxHandler : MonoBehaviour
 	{
 		// Scheduled before the rating request so that the reward still runs 0.5 s later while the
 		// rating screen is open.
-		Invoke ("_add30RubyAndCloseGiftBox", 0.5f);
+		Invoke ("_addCoinsAndCloseGiftBox", 0.5f);
 		PeltaLorAdsService.instance.doRatingGame ();
 		Config.setRatedGift ();
 	}
 
-	void _add30RubyAndCloseGiftBox ()
+	void _addCoinsAndCloseGiftBox ()
 	{
 		SoundManager.getInstance ().playCollectDiamond ();
 		// Adds 2000 coins and then shows the thank-you view, which closes itself 3 seconds later.
