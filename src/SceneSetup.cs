@@ -60,19 +60,19 @@ public class SceneSetup : MonoBehaviour
 	{
 		if (!Config.isPlayingGame ())
 			return;
-		EnemyFreeShip o;
+		EnemyFreeShip ship;
 		int numOfShip = 0;
 		// Once the last wave index is reached, three ships spawn per call instead of one.
 		if (waveIndex >= maxWave) {
 			numOfShip = 2;
 		}
 		for (int i = 0; i <= numOfShip; i++) {
-			o = Instantiate (freeShip);
+			ship = Instantiate (freeShip);
 			// Ship level rises with waves: 3-4 give level 1, 5 and up give level 2.
 			if (waveIndex > 4) {
-				o.setLevel (2);
+				ship.setLevel (2);
 			} else if (waveIndex > 2) {
-				o.setLevel (1);
+				ship.setLevel (1);
 			}
 		}
 		
@@ -149,7 +149,7 @@ public class SceneSetup : MonoBehaviour
 		if (!Config.isPlayingGame ())
 			return;
 		int asteroidIndex = Random.Range (0, asteroidPrefabs.Length);
-		float posYRand = Random.Range (Config.vBottomLeft.y, 0); ;
+		float posYRand = Random.Range (Config.vBottomLeft.y, 0);
 		float posXRand = Config.vTopRight.x + Random.Range (2f, 10f);
 		Instantiate (asteroidPrefabs [asteroidIndex], new Vector3 (posXRand, posYRand, 0), Quaternion.identity);
 	}
@@ -159,7 +159,7 @@ public class SceneSetup : MonoBehaviour
 		if (!Config.isPlayingGame ())
 			return;
 		int asteroidIndex = Random.Range (0, asteroidPrefabs.Length);
-		float posYRand = Random.Range (Config.vTopLeft.y / 2, Config.vBottomLeft.y / 2); ;
+		float posYRand = Random.Range (Config.vTopLeft.y / 2, Config.vBottomLeft.y / 2);
 		float posXRand = Config.vTopRight.x + Random.Range (2f, 10f);
 		Instantiate (asteroidPrefabs [asteroidIndex], new Vector3 (posXRand, posYRand, 0), Quaternion.identity);
 	}
