@@ -43,7 +43,7 @@ public class EffectManager : MonoBehaviour
         // Slots are filled lazily; the sixth call reuses the first object.
         if (bomps0[bomp0Index] == null)
         {
-            bomps0[bomp0Index] = Instantiate(bomp0, pos, Quaternion.identity) as GameObject;
+            bomps0[bomp0Index] = Instantiate(bomp0, pos, Quaternion.identity);
         }
 
         GameObject bomp0_instance = bomps0[bomp0Index];

@@ -163,7 +163,7 @@ public class PowerManager : MonoBehaviour
 	public void updateUILife ()
 	{
 		// Bar width is the life fraction, e.g. 40 of 100 gives scale 0.4.
-		float valX = (float)currentLife / (float)maxLife;
+		float valX = (float)currentLife / maxLife;
 		lifeLine.transform.localScale = new Vector3 (valX, 1, 1);
 		lifeTxt.text = currentLife.ToString () + " / " + maxLife;
 		// For Arabic the label is rebuilt through fixNumber, replacing the plain text set just
@@ -175,7 +175,7 @@ public class PowerManager : MonoBehaviour
 
 	public void updateUIPower ()
 	{
-		float valX = (float)currentPower / (float)maxPower;
+		float valX = (float)currentPower / maxPower;
 		powerLine.transform.localScale = new Vector3 (valX, 1, 1);
 		powerTxt.text = currentPower.ToString () + " / " + maxPower;
 		if (Lang.instance.getLangCode () == "ar") {

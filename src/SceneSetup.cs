@@ -122,7 +122,7 @@ public class SceneSetup : MonoBehaviour
 
 	public virtual void initGift (Vector3 pos, int gIndex = 0)
 	{
-		BoxGift bGift = Instantiate (boxGift, pos, Quaternion.identity) as BoxGift;
+		BoxGift bGift = Instantiate (boxGift, pos, Quaternion.identity);
 		// From index 4 the type cycles (4+2)%3 = 0, then 1, 2, 0.
 		if (giftIndex <= 3) {
 			bGift.setType (2);
