@@ -13,7 +13,7 @@ public class WeaponBox : MonoBehaviour {
     public Text txtEquip;
     public int price = 0;
 
-    private int status = 0; // 0 für Kaufen, 1 für Ausrüstung bereit, in anderen Fällen nicht
+    private int status = 0; // 0 to buy, 1 ready to equip, 2 equipped
 
     /// <summary>
     /// Clears both labels and hides the coin before a state is applied, so no text from the
